@@ -32,7 +32,6 @@ static int Act(string line)
 	var script = Engine.Behaviours[0];
 	var words = line.Split(' ', 3);
 	var handler = script.GetType().GetMethod(line, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-	var input = script.GetType().GetFields().Select(field => field.GetValue(script)).OfType<InputField>().FirstOrDefault();
 	if (handler != null)
 		handler.Invoke(script, null);
 	else if (script.GetType().GetField(line)?.GetValue(script) is Toggle toggle)
@@ -41,7 +40,7 @@ static int Act(string line)
 		Input.Release(KeyCode.Escape);
 	else if (line == "touch")
 		Input.touchCount = 1;
-	else if (words[0] == "type" && words.Length > 1 && input != null)
+	else if (words[0] == "type" && words.Length > 1 && script.GetType().GetFields().Select(field => field.GetValue(script)).OfType<InputField>().FirstOrDefault() is InputField input)
 		input.text = line.Substring(5);
 	else if (words[0] == "frames" && words.Length == 2 && int.TryParse(words[1], out var frames) && frames >= 0)
 		return frames;
