@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-	static readonly Dictionary<string, (Type script, int arrayLength)> scenes = new Dictionary<string, (Type, int)>(StringComparer.OrdinalIgnoreCase)
+	static readonly Dictionary<string, (Type script, int arrayLength)> scenes = new Dictionary<string, (Type, int)>()
 	{
 		["Menu"] = (typeof(InputMAnagerScriptMenu), 7),
 		["ModeSelection"] = (typeof(InputManagerModeSelection), 3),
@@ -19,7 +19,7 @@ public static class Scenes
 		["CCPPlayScene1"] = (typeof(inputManagerScript), 6),
 	};
 
-	// Engine.SceneLoader: scene names match without regard to case, as in the engine.
+	// Engine.SceneLoader: a scene loads only under its own name.
 	public static MonoBehaviour Build(string name)
 	{
 		if (!scenes.TryGetValue(name, out var scene))

@@ -74,7 +74,7 @@ public class InputManagerModeSelection : MonoBehaviour
 	{ 
 		Sound_Click.Play ();  
 		ECDGlobalVariables.EndLessMode = true;
-		op = Application.LoadLevelAsync ("CCPPLayScene1");
+		op = Application.LoadLevelAsync ("CCPPlayScene1");
 		print ("2");
 	}
 	
