@@ -90,6 +90,7 @@ public class inputManagerScript : MonoBehaviour {
 	{
 		// Releasing always silences the horn, whatever state the toggle left it in.
 		ECDGlobalVariables.Siren = false;
+		SirenImage.SetActive (false);
 
 		Horn_Sound.Stop ();
 
