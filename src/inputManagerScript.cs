@@ -20,7 +20,7 @@ public class inputManagerScript : MonoBehaviour {
 		flag =false;
 
 		Time.timeScale = 1;
-		AudioListener.volume = (float)ECDGlobalVariables.Sound;
+		AudioListener.volume = ECDGlobalVariables.Sound;
 		Image_LevelFaild.gameObject.SetActive (false);
 		Image_Pause.gameObject.SetActive (false);
 		Image_LevelComplete.gameObject.SetActive (false);
@@ -101,7 +101,7 @@ public class inputManagerScript : MonoBehaviour {
 		// has stopped time resumes play.
 		if (Time.timeScale == 0) {
 			ECDGlobalVariables.isPause = false;
-			AudioListener.volume = (float)ECDGlobalVariables.Sound;
+			AudioListener.volume = ECDGlobalVariables.Sound;
 			Time.timeScale = 1;
 
 			Image_Pause.gameObject.SetActive (false);
