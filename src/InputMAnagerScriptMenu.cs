@@ -13,7 +13,7 @@ public class InputMAnagerScriptMenu : MonoBehaviour
 	public Image Image_Quit;
 	public Toggle toggle_Sound;
 	public Button[] MenuButtons;
-	private bool flag=false;
+	private bool DropFlag=false;
 	private float Target_Angle;
 	public AudioSource Sound_Click;
 	public AudioSource Sound_Drag;
@@ -23,7 +23,7 @@ public class InputMAnagerScriptMenu : MonoBehaviour
 	public Image Image_Logo;
 	public Image Image_Help;
 	private bool HelpFlag;
-	private bool Qflag;
+	private bool QuitFlag;
 	public GameObject LoadingBar;
 	#endregion
 
@@ -46,7 +46,7 @@ public class InputMAnagerScriptMenu : MonoBehaviour
 
 		Time.timeScale = 1;
 		Target_Angle = 180;
-		flag = false;
+		DropFlag = false;
 		
 		Button_Play.gameObject.SetActive(true);
 		Image_MenuBG.gameObject.SetActive(true);
@@ -253,7 +253,7 @@ public class InputMAnagerScriptMenu : MonoBehaviour
 	}
 	public void OnQuitNoButtonClick()
 	{
-		Qflag=false;
+		QuitFlag=false;
 		Image_Logo.gameObject.SetActive(true);
 		AudioListener.volume = ECDGlobalVariables.Sound;
 		Image_Quit.gameObject.SetActive(false);
@@ -312,7 +312,7 @@ public class InputMAnagerScriptMenu : MonoBehaviour
 		print ("ads call ftn");
 		#region  menu Panel position
 
-		flag=true;
+		DropFlag=true;
 		Sound_clckwise.volume = 0;
 		Sound_anticlckwise.volume =0;
 		Sound_Click.Play ();

@@ -14,10 +14,10 @@ public class inputManagerScript : MonoBehaviour {
 	public GameObject SirenImage;
 	public GameObject LoadingBar;
 
-	bool flag=true;
+	bool reportEnd=true;
 	void Start()
 	{
-		flag =false;
+		reportEnd =false;
 
 		Time.timeScale = 1;
 		AudioListener.volume = ECDGlobalVariables.Sound;
@@ -52,7 +52,7 @@ public class inputManagerScript : MonoBehaviour {
 			AudioListener.volume=0;
 			Time.timeScale=0;
 			Image_LevelFaild.gameObject.SetActive(true);
-			if(flag){print ("GameOver"); flag =false;} 
+			if(reportEnd){print ("GameOver"); reportEnd =false;} 
 		}
 		if(ECDGlobalVariables.isLevelComplate==true)
 		{
@@ -64,8 +64,8 @@ public class inputManagerScript : MonoBehaviour {
 			AudioListener.volume=0;
 			Time.timeScale=0;
 			Image_LevelComplete.gameObject.SetActive(true);
-			if (flag) {
-				flag = false;
+			if (reportEnd) {
+				reportEnd = false;
 			}
 		}
 
