@@ -9,14 +9,14 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, each on a scene built by the example and run by the
+/// One test a feature of the scripts, each on a scene built by the example and run by the
 /// engine stand-in's player loop, with the handlers called as their buttons would.
 /// </summary>
-public class JobTests
+public class SceneTests
 {
 	readonly StringWriter output = new StringWriter();
 
-	public JobTests()
+	public SceneTests()
 	{
 		Engine.Reset();
 		foreach (var field in typeof(ECDGlobalVariables).GetFields())
